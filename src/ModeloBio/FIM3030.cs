@@ -1,0 +1,18 @@
+namespace AtualizadorDeFirmware.ModeloBio
+{
+	/// <summary>
+	/// Reported as incompatível, with a maximum quantity of 100.
+	/// </summary>
+	public class FIM3030 : ModeloAbstract
+	{
+		public override string Modelo()
+		{
+			return "incompatível".ToString();
+		}
+		
+		public override int QuantidadeMaxima()
+		{
+			return 100;
+		}
+	}
+}

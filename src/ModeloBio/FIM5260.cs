@@ -1,0 +1,15 @@
+namespace AtualizadorDeFirmware.ModeloBio
+{
+    public class FIM5260 : ModeloAbstract
+    {
+        public override string Modelo()
+        {
+            return "5260".ToString();
+        }
+
+        public override int QuantidadeMaxima()
+        {
+            return 5000;
+        }
+    }
+}
