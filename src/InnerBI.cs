@@ -21,6 +21,7 @@ namespace AtualizadorDeFirmware
             inner.Comunicacao = Com;
             inner.worker = bgWorker;
             inner.RetornosValidacao = new List<Dictionary<string, Boolean>>();
+            inner.MensagemErro = "";
             inner.Comunicacao.AbrirPorta();
             while (inner.Finalizar == false)
             {

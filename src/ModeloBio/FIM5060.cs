@@ -1,0 +1,15 @@
+namespace AtualizadorDeFirmware.ModeloBio
+{
+    public class FIM5060 : ModeloAbstract
+    {
+        public override string Modelo()
+        {
+            return "5060".ToString();
+        }
+
+        public override int QuantidadeMaxima()
+        {
+            return 1000;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace AtualizadorDeFirmware.ModeloBio
+{
+    public class FIM6060 : ModeloAbstract
+    {
+        public override string Modelo()
+        {
+            return "6060".ToString();
+        }
+
+        public override int QuantidadeMaxima()
+        {
+            return 5000;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace AtualizadorDeFirmware.ModeloBio
+{
+    public class FIMDesconhecido : ModeloAbstract
+    {
+        public override string Modelo()
+        {
+            return "desconhecida".ToString();
+        }
+
+        public override int QuantidadeMaxima()
+        {
+            return 0;
+        }
+    }
+}
