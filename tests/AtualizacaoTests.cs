@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using AtualizadorDeFirmware.Entidades;
 using SimuladorInner;
@@ -60,6 +61,16 @@ namespace AtualizadorDeFirmware.Tests
             return status.Text;
         }
 
+        /// <summary>
+        /// The run ends once the signature is written; the terminal's verdict follows.
+        /// </summary>
+        private bool? Assinatura()
+        {
+            for (int i = 0; i < 50 && terminal.AssinaturaAceita == null; i++)
+                Thread.Sleep(100);
+            return terminal.AssinaturaAceita;
+        }
+
         [Fact]
         public void Acesso2ComPaginasAtualizaEOInnerAceitaAAssinatura()
         {
@@ -69,7 +80,7 @@ namespace AtualizadorDeFirmware.Tests
 
             Assert.Equal(Utils.ResolveResString(28).Replace("|1", "6.01"), Executar(arquivo));
             Assert.Equal(DialogResult.OK, progresso.DialogResult);
-            Assert.True(terminal.AssinaturaAceita);
+            Assert.True(Assinatura());
         }
 
         [Fact]
@@ -78,7 +89,7 @@ namespace AtualizadorDeFirmware.Tests
             Conectar(14, 5, 3, "80");
 
             Assert.Equal(Utils.ResolveResString(28).Replace("|1", "5.03"), Executar(Acesso1("05_03"), true));
-            Assert.True(terminal.AssinaturaAceita);
+            Assert.True(Assinatura());
         }
 
         [Fact]
@@ -88,7 +99,7 @@ namespace AtualizadorDeFirmware.Tests
             string arquivo = ArquivoFirmware.Criar(pasta, "fw.in3", "IN3_18_06_00", ArquivoFirmware.Registros(0x2000, 1));
 
             Assert.Equal(Utils.ResolveResString(28).Replace("|1", "6.00"), Executar(arquivo));
-            Assert.True(terminal.AssinaturaAceita);
+            Assert.True(Assinatura());
         }
 
         [Fact]
