@@ -26,12 +26,11 @@ namespace AtualizadorDeFirmware
         }
 
         /// <summary>
-        /// The ignore-version box is enabled as the run leaves HabilitaIgnorarVersao, and a disabled
-        /// box is cleared.
+        /// The ignore-version box is enabled as the run leaves HabilitaIgnorarVersao.
         /// </summary>
         private void btnEnviar_Click(object sender, EventArgs e)
         {
-            if (txtCaminho.Text.Trim() == "")
+            if (txtCaminho.Text == "")
             {
                 MessageBox.Show(Utils.ResolveResString(Utils.errocaminhoVazio), Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
@@ -41,8 +40,6 @@ namespace AtualizadorDeFirmware
                 frmProgresso progresso = new frmProgresso(Utils.RetornaNumero(txtNumero.Text), txtCaminho.Text, lblStatus, chkIgnorarVersao.Checked);
                 progresso.ShowDialog(this);
                 chkIgnorarVersao.Enabled = progresso.HabilitaIgnorarVersao;
-                if (!chkIgnorarVersao.Enabled)
-                    chkIgnorarVersao.Checked = false;
             }
         }
 

@@ -37,11 +37,10 @@ namespace AtualizadorDeFirmware.Tests
             Directory.Delete(pasta, true);
         }
 
-        private Terminal Conectar(byte linha, byte alta, byte baixa, string placa = null, byte tipoModuloBio = 0)
+        private void Conectar(byte linha, byte alta, byte baixa, string placa = null, byte tipoModuloBio = 0)
         {
             terminal = new Terminal { LinhaProduto = linha, VersaoAlta = alta, VersaoBaixa = baixa, Placa = placa, TipoModuloBio = tipoModuloBio, TempoApagar = 300, Registro = _ => { } };
             terminal.Iniciar();
-            return terminal;
         }
 
         private string Acesso1(string versao)
