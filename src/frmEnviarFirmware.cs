@@ -26,7 +26,7 @@ namespace AtualizadorDeFirmware
         }
 
         /// <summary>
-        /// The ignore-version box is enabled as the run leaves HabilitaIgnorarVersao.
+        /// The ignore-version box is enabled as the run leaves HabilitaIgnorarVersao; a disabled box is cleared.
         /// </summary>
         private void btnEnviar_Click(object sender, EventArgs e)
         {
@@ -40,6 +40,8 @@ namespace AtualizadorDeFirmware
                 frmProgresso progresso = new frmProgresso(Utils.RetornaNumero(txtNumero.Text), txtCaminho.Text, lblStatus, chkIgnorarVersao.Checked);
                 progresso.ShowDialog(this);
                 chkIgnorarVersao.Enabled = progresso.HabilitaIgnorarVersao;
+                if (!chkIgnorarVersao.Enabled)
+                    chkIgnorarVersao.Checked = false;
             }
         }
 

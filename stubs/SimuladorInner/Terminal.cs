@@ -1,7 +1,6 @@
 // Stand-in for the Inner access terminal (a device), which these machines do not have. It
 // connects to the port of the Inner.dll stand-in (stubs/Inner, whose wire format it speaks),
-// tells its number and answers each command from what it was sent and from its settings, as
-// ../shared/design.md lays down ("What the terminal answers").
+// tells its number and answers each command from what it was sent and from its settings.
 using System;
 using System.Collections.Generic;
 using System.IO;
