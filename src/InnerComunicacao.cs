@@ -42,13 +42,12 @@ namespace AtualizadorDeFirmware
         }
 
         /// <summary>
-        /// The flag takes FinishComm's return value as it is; AbrirPorta opens again only if this
-        /// leaves it false.
+        /// A successful FinishComm clears the flag, so AbrirPorta opens the port again.
         /// </summary>
         public bool FecharPorta()
         {
-            isPortaAberta  = InnerInterface.FinishComm();
-            return isPortaAberta;
+            isPortaAberta  = !InnerInterface.FinishComm();
+            return !isPortaAberta;
         }
         
         public bool EnviarDados(int nInner, byte[] BufferComm, byte Comando)

@@ -158,6 +158,9 @@ namespace AtualizadorDeFirmware
 					{
                         checksum += int.Parse(strword.Substring(idx - 1, 2), System.Globalization.NumberStyles.HexNumber) % 256;
 					}
+					if (checksum % 256 != 0) {
+						return false;
+					}
 					lstDescripto.Add(strword);
 				} else {
 					paginas = false;
@@ -234,7 +237,7 @@ namespace AtualizadorDeFirmware
 					RowData[idx] = 255;
 				}
 			}
-			RowStartAddr = hexArray[1].Address & 0xFFFF00;
+			RowStartAddr = hexArray[0].Address & 0xFFFF00;
 			emptyRow = true;
             Count = 0;
 			for (int idx = 0 ; idx < hexArray.Count; idx++) {
@@ -244,7 +247,7 @@ namespace AtualizadorDeFirmware
 					if (hexArray[idx].Address - RowStartAddr > 255) {
 						OutAddr = (int)RowStartAddr;
 						o = 0;
-						FormatarLinhaHEX(progMemAux, ref OutAddr, RowData, ref OutLine, ref o, ref Count);
+						FormatarLinhaHEX(ref progMemAux, ref OutAddr, RowData, ref OutLine, ref o, ref Count);
 
 						emptyRow = true;
 						RowStartAddr = hexArray[idx].Address & 0xFFFF00;
@@ -276,7 +279,7 @@ namespace AtualizadorDeFirmware
 
                     try
                     {
-                    for (int iRow = 0 ; iRow < hexArray[idx].DatLen - 1; iRow++) {
+                    for (int iRow = 0 ; iRow < hexArray[idx].DatLen; iRow++) {
 						RowData[i] = byte.Parse(hexArray[idx].Data.Substring(iRow * 2, 2), System.Globalization.NumberStyles.HexNumber);
 						i++;
 						if ((iRow + 1) % 4 != 0) {
@@ -295,7 +298,7 @@ namespace AtualizadorDeFirmware
                 }
 			}
 
-			EscreverUltimaLinha(progMemAux, RowStartAddr, RowData, OutLine, Count, emptyRow);
+			EscreverUltimaLinha(ref progMemAux, RowStartAddr, RowData, OutLine, Count, emptyRow);
 			iniciarArrayAcesso2();
 		}
 
@@ -326,7 +329,7 @@ namespace AtualizadorDeFirmware
             semenInicial = Utils.Rigth("0000" + lngSeqCripto.ToString("X"), 4);
             semCab = GetSementeCabecalho(semenInicial, 0);
             Array.Copy(semCab, 0, sementeAtual, 0, 2);
-            this.ConverterLinhaToItemListaAcesso2(ref worker, linhasArquivoEntrada, sementeAtual, lngSeqCripto, enderecoAtual, enderecoFinalMem, enderecoLinha, strProgMemSemCripto);
+            this.ConverterLinhaToItemListaAcesso2(ref worker, linhasArquivoEntrada, sementeAtual, ref lngSeqCripto, enderecoAtual, enderecoFinalMem, enderecoLinha, strProgMemSemCripto);
             
             
             
@@ -394,10 +397,10 @@ namespace AtualizadorDeFirmware
 			return false;
 		}
 
-		private static void EscreverUltimaLinha(string[] progMemAux, int RowStartAddr, byte[] RowData, string OutLine, long Count, bool emptyRow)
+		private static void EscreverUltimaLinha(ref string[] progMemAux, int RowStartAddr, byte[] RowData, string OutLine, long Count, bool emptyRow)
 		{
 			int iGrava = 0;
-			while (iGrava < 256 && progMemAux.Length > Count) { 
+			while (iGrava < 256) { 
 				if (iGrava % 16 == 0) {
 					OutLine = Utils.Rigth("000000" + RowStartAddr.ToString("X"), 6);
 
@@ -408,6 +411,8 @@ namespace AtualizadorDeFirmware
 				if (iGrava % 16 == 0 & iGrava != 0) {
 					try
 					{
+					if (Count >= progMemAux.Length)
+						Array.Resize(ref progMemAux, (int)Count + 1);
 					progMemAux[Count++] = OutLine;
 					}
 					catch (Exception err)
@@ -423,11 +428,12 @@ namespace AtualizadorDeFirmware
 
 
 
-        private void ConverterLinhaToItemListaAcesso2(ref BackgroundWorker worker, string[] linhasArquivoEntrada, byte[] seqCripto, int lngSeqCripto, int enderecoAtual, int enderecoFinalMem, int enderecoLinha, string strProgMemSemCripto) {
+        private void ConverterLinhaToItemListaAcesso2(ref BackgroundWorker worker, string[] linhasArquivoEntrada, byte[] seqCripto, ref int lngSeqCripto, int enderecoAtual, int enderecoFinalMem, int enderecoLinha, string strProgMemSemCripto) {
             for (int idx = 0;  idx <= linhasArquivoEntrada.Length - 1; idx++) {
                 if (idx % 15 == 0) {
                     Thread.Sleep(10);
-                } else if (idx % 1000 == 0) {
+                }
+                if (idx % 1000 == 0) {
                     worker.ReportProgress(this.progresso++);
                 }
 
@@ -446,10 +452,16 @@ namespace AtualizadorDeFirmware
                     }
                     else
                     {
-                        while (enderecoLinha >= enderecoAtual) {
+                        while (enderecoLinha > enderecoAtual) {
                             //Preenche linha
                             strProgMemSemCripto += "FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF";
                             CriptoLinha("FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF", ref seqCripto, ref lngSeqCripto);
+                            enderecoAtual += 16;
+                        }
+                        if (enderecoLinha == enderecoAtual)
+                        {
+                            strProgMemSemCripto += linhasArquivoEntrada[idx].Substring(6, 32);
+                            CriptoLinha(linhasArquivoEntrada[idx].Substring(6, 32), ref seqCripto, ref lngSeqCripto);
                             enderecoAtual += 16;
                         }
                     }
@@ -499,7 +511,7 @@ namespace AtualizadorDeFirmware
 			catch
 			{
 				Console.WriteLine("Atenção. Erro ao recuperar semente da criptografia.");
-				return null;
+				throw new ExceptionInterna(Utils.ResolveResString(35), true);
 			}
 			return ret;
 		}
@@ -572,7 +584,7 @@ namespace AtualizadorDeFirmware
 
 		}
 
-		private static void FormatarLinhaHEX(string[] progMemAux, ref int OutAddr, byte[] RowData, ref string OutLine, ref int j, ref long Count)
+		private static void FormatarLinhaHEX(ref string[] progMemAux, ref int OutAddr, byte[] RowData, ref string OutLine, ref int j, ref long Count)
 		{
 			try
 			{
@@ -607,8 +619,8 @@ namespace AtualizadorDeFirmware
         private void PreencherDadosLinha(int LineAddrHigh, int LineAddr, byte LineDataCount, int i, List<HEXDATA> hexArray) {
             HEXDATA itemAS = new HEXDATA();
             itemAS.Address = (((LineAddrHigh * 65536) + (LineAddr & 0xFFFF)));
-            itemAS.Data = lstDescripto[i].Substring(9, 2 * LineDataCount).PadLeft(32, '0');
-            itemAS.DatLen = 16;
+            itemAS.Data = lstDescripto[i].Substring(9, 2 * LineDataCount);
+            itemAS.DatLen = LineDataCount;
             hexArray.Add(itemAS);
         }
 
@@ -697,7 +709,7 @@ namespace AtualizadorDeFirmware
 
 
 
-            RowStartAddr = hexArray[1].Address & 0xFFFF00;
+            RowStartAddr = hexArray[0].Address & 0xFFFF00;
             emptyRow = true;
             for (int idx = 0; idx <= hexArray.Count - 1; idx++)
             {
@@ -711,7 +723,7 @@ namespace AtualizadorDeFirmware
                         j = 0;
                         if (!emptyRow)
                         {
-                            FormatarLinhaHEX(progMemAux, ref OutAddr, RowData, ref OutLine, ref j, ref Count);
+                            FormatarLinhaHEX(ref progMemAux, ref OutAddr, RowData, ref OutLine, ref j, ref Count);
                             emptyRow = true;
                         }
                         RowStartAddr = hexArray[idx].Address & 0xFFFF00;
@@ -752,7 +764,7 @@ namespace AtualizadorDeFirmware
 
                     try
                     {
-                    for (int jx = 0; jx < hexArray[idx].DatLen - 1; jx++)
+                    for (int jx = 0; jx < hexArray[idx].DatLen; jx++)
                     {
 						RowData[i] = byte.Parse(hexArray[idx].Data.Substring(jx * 2, 2), System.Globalization.NumberStyles.HexNumber);
 						i++;
@@ -773,7 +785,7 @@ namespace AtualizadorDeFirmware
 
                 }
                 
-                EscreverUltimaLinha(progMemAux, RowStartAddr, RowData, OutLine, Count, emptyRow);
+                EscreverUltimaLinha(ref progMemAux, RowStartAddr, RowData, OutLine, Count, emptyRow);
             }
 
         }
@@ -816,7 +828,8 @@ namespace AtualizadorDeFirmware
             for (int idx = 0; idx <= linhasArquivoEntrada.Length - 1; idx++) {
                 if (idx % 20 == 0) {
                     Thread.Sleep(10);
-                } else if (idx % 1000 == 0) {
+                }
+                if (idx % 1000 == 0) {
                     worker.ReportProgress(this.progresso++);
                 }
 
@@ -835,10 +848,16 @@ namespace AtualizadorDeFirmware
                     }
                     else
                     {
-                        while (enderecoLinha >= enderecoAtual) {
+                        while (enderecoLinha > enderecoAtual) {
                             //Preenche linha
                             strProgMemSemCripto += "FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF";
                             CriptoLinha("FFFFFFFFFFFFFFFFFFFFFFFFFFFFFFFF", ref seqCripto, ref lngSeqCripto);
+                            enderecoAtual += 16;
+                        }
+                        if (enderecoLinha == enderecoAtual)
+                        {
+                            strProgMemSemCripto += linhasArquivoEntrada[idx].Substring(6, 32);
+                            CriptoLinha(linhasArquivoEntrada[idx].Substring(6, 32), ref seqCripto, ref lngSeqCripto);
                             enderecoAtual += 16;
                         }
                     }

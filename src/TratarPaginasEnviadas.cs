@@ -9,7 +9,7 @@ class TratarPaginasEnviadas : EstadoInner
     public static TratarPaginasEnviadas getInstance()
     {
         if (PgEnviadas != null) { return PgEnviadas; }
-        else { return new TratarPaginasEnviadas(); }
+        else { return PgEnviadas = new TratarPaginasEnviadas(); }
     }
 
     /// <summary>

@@ -116,7 +116,8 @@ namespace AtualizadorDeFirmware
                 
                 // An exception here is raised before IniciarProcesso, so the terminal is not
                 // contacted for a file that fails validation.
-                ler.ValidarArquivo(caminho, ref ArquivoProduto);
+                if (!ler.ValidarArquivo(caminho, ref ArquivoProduto))
+                    throw new ExceptionInterna(Utils.ResolveResString(35), true);
                 EquipamentoInner.VersaoArquivo = ArquivoProduto;
                 
                 EquipamentoInner.ler = ler;

@@ -53,7 +53,7 @@ namespace AtualizadorDeFirmware.Tests
             return caminho;
         }
 
-        private static string Registro(int tipo, int endereco, byte[] dados)
+        public static string Registro(int tipo, int endereco, byte[] dados)
         {
             var bytes = new List<byte> { (byte)dados.Length, (byte)(endereco >> 8), (byte)endereco, (byte)tipo };
             bytes.AddRange(dados);

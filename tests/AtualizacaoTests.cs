@@ -102,6 +102,16 @@ namespace AtualizadorDeFirmware.Tests
         }
 
         [Fact]
+        public void PacoteRecusadoPeloInnerEEnviadoDeNovo()
+        {
+            Conectar(18, 5, 2);
+            terminal.RecusarUmaVez = 191;
+
+            Assert.Equal(Utils.ResolveResString(28).Replace("|1", "6.01"), Executar(Acesso2("06_01")));
+            Assert.True(Assinatura());
+        }
+
+        [Fact]
         public void ArquivoInvalidoNaoContataOInner()
         {
             string arquivo = ArquivoFirmware.Criar(pasta, "x.top", "Outro equipamento_18_06_01", ArquivoFirmware.Registros(0x2000, 1));

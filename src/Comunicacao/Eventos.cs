@@ -57,9 +57,10 @@ namespace AtualizadorDeFirmware.Comunicacao
             //Verificar se o evento recebido é da inner que é utilizada por essa classe
             if (EquipamentoInner.Numero == ((Brimeno.Inner.Interface.Evento)na).NumeroInner)
             {
-                // A NACK advances to ProximoEstado and resets Tentativas, exactly like an ACK.
-                EquipamentoInner.EstadoAtual = EquipamentoInner.ProximoEstado;
-                EquipamentoInner.Tentativas = 0;
+                // A refused command is sent again: back to EstadoAnterior, and while packets or
+                // pages are sent one packet back, since the send already advanced NumPacote.
+                if (EquipamentoInner.ProximoEstado == EquipamentoInner.EstadoAnterior) { EquipamentoInner.NumPacote -= 1; }
+                EquipamentoInner.EstadoAtual = EquipamentoInner.EstadoAnterior;
             }
         }
 

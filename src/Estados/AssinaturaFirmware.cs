@@ -14,7 +14,7 @@ namespace AtualizadorDeFirmware.Estados
             if (assinatura != null)
                 return assinatura;
 
-            return new AssinaturaFirmware();
+            return assinatura = new AssinaturaFirmware();
         }
         
         /// <summary>

@@ -39,12 +39,11 @@ namespace AtualizadorDeFirmware.Estados
                 }
                 InverterBuffer(buffer);
             }
-            // When the last packet goes out, the next state becomes RequisicaoGenerica and the
-            // packet counter restarts at 0.
+            // When the last packet goes out, the next state becomes RequisicaoGenerica and, once
+            // it was sent, the packet counter restarts at 0.
             if (inner.NumPacote >= maxPacotes)
             {
                 inner.ProximoEstado = RequisicaoGenerica.getInstance();
-                inner.NumPacote = 0;
                 if (inner.ler.progresso < 100)
                     inner.worker.ReportProgress(inner.ler.progresso += 0x05);
                 inner.FrmProgresso.AtualizarStatus(50);
@@ -57,6 +56,8 @@ namespace AtualizadorDeFirmware.Estados
                 inner.NumPacote += 1;
                 System.Threading.Thread.CurrentThread.Join(1000);
             }
+            else if (retorno == true)
+                inner.NumPacote = 0;
             if(inner.ler.progresso < 100)
                 inner.worker.ReportProgress(inner.ler.progresso++);
         }

@@ -26,6 +26,7 @@ namespace AtualizadorDeFirmware.Estados
             
             inner.EstadoAnterior = this;
             inner.EstadoAtual = Espera.getInstance();
+            if (inner.Tentativas == 0) inner.Tentativas = 1000;
             // The next state is this one unless getPacote switches it on the last page.
             inner.ProximoEstado = inner.EstadoAnterior;
 
@@ -43,8 +44,8 @@ namespace AtualizadorDeFirmware.Estados
             if (retorno && inner.ProximoEstado == inner.EstadoAnterior)
                 inner.NumPacote += 1;
 
-            // Progress rises by 1 every second page.
-            if ((inner.NumPacote % 2) == 0)
+            // Progress rises by 1 every second page sent.
+            if (retorno && (inner.NumPacote % 2) == 0)
                 inner.worker.ReportProgress(inner.ler.progresso++);
         }
 

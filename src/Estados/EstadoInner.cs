@@ -83,6 +83,8 @@ namespace AtualizadorDeFirmware.Estados
             mensagens.Add(VerificarBilhetes.getInstance().ToString(), Utils.ResolveResString(33));
             mensagens.Add(VersaoFirmware.getInstance().ToString(), Utils.ResolveResString(29));
             mensagens.Add(EnviarFirmware.getInstance().ToString(), Utils.ResolveResString(19));
+            mensagens.Add(EnviarPaginas.getInstance().ToString(), Utils.ResolveResString(19));
+            mensagens.Add(VerificarPaginasEnviadas.getInstance().ToString(), Utils.ResolveResString(25));
             mensagens.Add(ApagarFirmware.getInstance().ToString(), Utils.ResolveResString(13));
             mensagens.Add(AssinaturaFirmware.getInstance().ToString(), Utils.ResolveResString(27));
             mensagens.Add(QuantidadeUsuariosBio.getInstance().ToString(), Utils.ResolveResString(51));

@@ -77,7 +77,7 @@ namespace Brimeno.Inner.Interface
 
         /// <summary>
         /// Ends whatever communication the process has open, whichever instance opened it, and
-        /// returns false: the port is no longer open.
+        /// returns true: the port is closed.
         /// </summary>
         public bool FinishComm()
         {
@@ -97,7 +97,7 @@ namespace Brimeno.Inner.Interface
                     anterior.conexoes.Clear();
                 }
             }
-            return false;
+            return true;
         }
 
         public bool SendData(int inner, byte comando, ref byte[] dados, byte pacote)

@@ -1,7 +1,8 @@
 // Stand-in for the Inner access terminal (a device): starts a Terminal with the settings given as
 // name=value arguments, e.g.
 //   mono SimuladorInner.exe numero=1 linha=18 versao=5.2 placa=5060 tipobio=1 bilhetes=0 usuarios=0
-// host (localhost by default) and porta (3570) say where the program listens.
+// host (localhost by default) and porta (3570) say where the program listens; recusar=191 refuses
+// the first command 191 once.
 using System;
 using System.Threading;
 
@@ -31,6 +32,7 @@ namespace SimuladorInner
                     case "tipobio": terminal.TipoModuloBio = byte.Parse(valor); break;
                     case "bilhetes": terminal.Bilhetes = short.Parse(valor); break;
                     case "usuarios": terminal.Usuarios = short.Parse(valor); break;
+                    case "recusar": terminal.RecusarUmaVez = byte.Parse(valor); break;
                     default:
                         Console.WriteLine("Ajuste desconhecido: " + arg);
                         return;

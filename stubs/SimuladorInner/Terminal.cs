@@ -28,6 +28,10 @@ namespace SimuladorInner
         public short Bilhetes;
         public short Usuarios;
         public int TempoApagar = 1500;
+        /// <summary>
+        /// A command refused (NACK) the first time it comes, as a busy terminal does; 0: none.
+        /// </summary>
+        public byte RecusarUmaVez;
         public Action<string> Registro = Console.WriteLine;
 
         /// <summary>
@@ -107,7 +111,10 @@ namespace SimuladorInner
             else if (tipo == 'S')
             {
                 Registro("Comando " + comando + ": " + dados.Length + " bytes");
-                Escrever(fluxo, Receber(comando, dados) ? 'K' : 'N', comando, new byte[0]);
+                bool recusado = comando == RecusarUmaVez;
+                if (recusado)
+                    RecusarUmaVez = 0;
+                Escrever(fluxo, !recusado && Receber(comando, dados) ? 'K' : 'N', comando, new byte[0]);
             }
         }
 
