@@ -90,8 +90,7 @@ namespace AtualizadorDeFirmware
 
         public bool ResponderAck(int NumeroInner)
         {
-			byte Comando = 6; 
-            return InnerInterface.SendResponse(NumeroInner, Comando);
+            return InnerInterface.SendResponse(NumeroInner, Constantes.ACK);
         }
     }
 }

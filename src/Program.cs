@@ -36,7 +36,7 @@ namespace AtualizadorDeFirmware
                 if (!isNew)
                 {
                     instanceMutex.Close();
-                    MessageBox.Show(Utils.ResolveResString(44), "Atualizador Inner Acesso", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
+                    MessageBox.Show(Utils.ResolveResString(Utils.erroAtualizadorAberto), "Atualizador Inner Acesso", MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
                     return;
                 }
 

@@ -107,7 +107,7 @@ namespace AtualizadorDeFirmware
 			checksum = CalculaCheckSum(pArrayParams);
 
             if (checksum < 0) {
-                throw new ExceptionInterna(Utils.ResolveResString(35), true);
+                throw new ExceptionInterna(Utils.ResolveResString(Utils.arquivoInvalido), true);
             }
 
         
@@ -124,7 +124,7 @@ namespace AtualizadorDeFirmware
 			string extensao = Path.GetExtension(strPath);
 
 			if (extensao.ToUpper() != ".IN3" && extensao.ToUpper() != ".TOP") {
-                throw new ExceptionInterna(Utils.ResolveResString(35), true);
+                throw new ExceptionInterna(Utils.ResolveResString(Utils.arquivoInvalido), true);
             }
 
 			if (ValidarArquivoFW(strword, extensao)) {
@@ -136,7 +136,7 @@ namespace AtualizadorDeFirmware
                 } else
                     return false;
             } else
-                throw new ExceptionInterna(Utils.ResolveResString(35), true);
+                throw new ExceptionInterna(Utils.ResolveResString(Utils.arquivoInvalido), true);
 
 			    
 
@@ -511,7 +511,7 @@ namespace AtualizadorDeFirmware
 			catch
 			{
 				Console.WriteLine("Atenção. Erro ao recuperar semente da criptografia.");
-				throw new ExceptionInterna(Utils.ResolveResString(35), true);
+				throw new ExceptionInterna(Utils.ResolveResString(Utils.arquivoInvalido), true);
 			}
 			return ret;
 		}

@@ -73,7 +73,7 @@ namespace AtualizadorDeFirmware
         /// </summary>
         public void FirmwareAtualizado()
         {
-            Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(28).Replace("|1", EquipamentoInner.VersaoArquivo.VersaoAlta 
+            Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(Utils.firmwareAtualizado).Replace("|1", EquipamentoInner.VersaoArquivo.VersaoAlta 
                                                                                                                             + "." + string.Format("{0:D2}",EquipamentoInner.VersaoArquivo.VersaoBaixa)),false });
         }
 
@@ -117,12 +117,12 @@ namespace AtualizadorDeFirmware
                 // An exception here is raised before IniciarProcesso, so the terminal is not
                 // contacted for a file that fails validation.
                 if (!ler.ValidarArquivo(caminho, ref ArquivoProduto))
-                    throw new ExceptionInterna(Utils.ResolveResString(35), true);
+                    throw new ExceptionInterna(Utils.ResolveResString(Utils.arquivoInvalido), true);
                 EquipamentoInner.VersaoArquivo = ArquivoProduto;
                 
                 EquipamentoInner.ler = ler;
 
-                this.Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(31), false });
+                this.Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(Utils.iniciandoConexao), false });
                 EquipamentoInner.FrmProgresso = this;
                 EquipamentoInner.TempoAguardaComando = DateTime.Now;
                 EquipamentoInner.EstadoAtual = Espera.getInstance();
@@ -143,15 +143,15 @@ namespace AtualizadorDeFirmware
                 // Invoke is used only when off the UI thread. On the UI thread the caller's label
                 // is set directly.
                 if (InvokeRequired)
-                    this.Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(36), true });
+                    this.Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(Utils.versaoDll), true });
                 else
-                    status.Text = Utils.ResolveResString(36);
+                    status.Text = Utils.ResolveResString(Utils.versaoDll);
 
                 this.DialogResult = DialogResult.Cancel;
             }
             catch (FileNotFoundException)
             {
-                this.Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(52), true });
+                this.Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(Utils.DllNaoEncontrada), true });
                 this.DialogResult = DialogResult.Cancel;
             }
             catch (Exception me)
@@ -198,7 +198,7 @@ namespace AtualizadorDeFirmware
 
         private void frmProgresso_Load(object sender, EventArgs e)
         {
-            this.Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(31), false });
+            this.Invoke(new AtualizaStatus(GravarStatus), new object[] { lblStatus, status, Utils.ResolveResString(Utils.iniciandoConexao), false });
         }
 
         private void lblStatus_Click(object sender, EventArgs e)

@@ -21,15 +21,15 @@ namespace AtualizadorDeFirmware.Estados
             inner.EstadoAnterior = this;
             inner.EstadoAtual = Espera.getInstance();
             inner.ProximoEstado = inner.EstadoAnterior;
-            if (inner.Tentativas == 0) inner.Tentativas = 1000;
+            if (inner.Tentativas == 0) inner.Tentativas = Constantes.TentativasEnviar;
             // A new packet is built only after a successful send or on the first attempt. A failed
             // send resends the same buffer.
-            if (retorno == true || inner.Tentativas == 1000)
+            if (retorno == true || inner.Tentativas == Constantes.TentativasEnviar)
             {
                 // Byte 0 carries the packet number and up to 45000 payload bytes follow it.
                 buffer = new Byte[45000 + 0x01];
                 buffer.SetValue((byte)inner.NumPacote, 0x00);
-                if (inner.VersaoArquivo.LinhaProduto == 0x12)
+                if (inner.VersaoArquivo.LinhaProduto == Constantes.LinhaInnerAcesso2)
                 {
                     buffer = getPacoteInnerAcesso2(inner);
                 }
@@ -46,7 +46,7 @@ namespace AtualizadorDeFirmware.Estados
                 inner.ProximoEstado = RequisicaoGenerica.getInstance();
                 if (inner.ler.progresso < 100)
                     inner.worker.ReportProgress(inner.ler.progresso += 0x05);
-                inner.FrmProgresso.AtualizarStatus(50);
+                inner.FrmProgresso.AtualizarStatus(Utils.ValidandoFirmwareEnviado);
             }
             ValidarRetorno(retorno = inner.Comunicacao.EnviarDados(inner.Numero, buffer, Utils.INNERCMD_ENVIA_FW), inner);
             // The packet number advances only on success and not after the last packet. A 1 second

@@ -26,7 +26,7 @@ namespace AtualizadorDeFirmware.Estados
             
             inner.EstadoAnterior = this;
             inner.EstadoAtual = Espera.getInstance();
-            if (inner.Tentativas == 0) inner.Tentativas = 1000;
+            if (inner.Tentativas == 0) inner.Tentativas = Constantes.TentativasEnviar;
             // The next state is this one unless getPacote switches it on the last page.
             inner.ProximoEstado = inner.EstadoAnterior;
 

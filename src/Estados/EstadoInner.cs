@@ -78,20 +78,20 @@ namespace AtualizadorDeFirmware.Estados
         private string getMensagemErro(string estadoInner)
         {
             Dictionary<string, string> mensagens = new Dictionary<string, string>();
-            mensagens.Add(TestarConexao.getInstance().ToString(), Utils.ResolveResString(34));
-            mensagens.Add(RequisicaoBiometrica.getInstance().ToString(), Utils.ResolveResString(23));
-            mensagens.Add(VerificarBilhetes.getInstance().ToString(), Utils.ResolveResString(33));
-            mensagens.Add(VersaoFirmware.getInstance().ToString(), Utils.ResolveResString(29));
-            mensagens.Add(EnviarFirmware.getInstance().ToString(), Utils.ResolveResString(19));
-            mensagens.Add(EnviarPaginas.getInstance().ToString(), Utils.ResolveResString(19));
-            mensagens.Add(VerificarPaginasEnviadas.getInstance().ToString(), Utils.ResolveResString(25));
-            mensagens.Add(ApagarFirmware.getInstance().ToString(), Utils.ResolveResString(13));
-            mensagens.Add(AssinaturaFirmware.getInstance().ToString(), Utils.ResolveResString(27));
-            mensagens.Add(QuantidadeUsuariosBio.getInstance().ToString(), Utils.ResolveResString(51));
-            mensagens.Add(ModeloBio.getInstance().ToString(), Utils.ResolveResString(45));
-            mensagens.Add(RequisicaoGenerica.getInstance().ToString(), Utils.ResolveResString(23));
-            mensagens.Add(VerificarFwApagado.getInstance().ToString(), Utils.ResolveResString(13));
-            mensagens.Add(ReceberFirmware.getInstance().ToString(), Utils.ResolveResString(25));
+            mensagens.Add(TestarConexao.getInstance().ToString(), Utils.ResolveResString(Utils.falhaConectar));
+            mensagens.Add(RequisicaoBiometrica.getInstance().ToString(), Utils.ResolveResString(Utils.falhaRequisitar));
+            mensagens.Add(VerificarBilhetes.getInstance().ToString(), Utils.ResolveResString(Utils.erroExisteBilhetes));
+            mensagens.Add(VersaoFirmware.getInstance().ToString(), Utils.ResolveResString(Utils.falhaFirmwareAtualizado));
+            mensagens.Add(EnviarFirmware.getInstance().ToString(), Utils.ResolveResString(Utils.erroEnviarDados));
+            mensagens.Add(EnviarPaginas.getInstance().ToString(), Utils.ResolveResString(Utils.erroEnviarDados));
+            mensagens.Add(VerificarPaginasEnviadas.getInstance().ToString(), Utils.ResolveResString(Utils.falhaReceber));
+            mensagens.Add(ApagarFirmware.getInstance().ToString(), Utils.ResolveResString(Utils.erroapagar));
+            mensagens.Add(AssinaturaFirmware.getInstance().ToString(), Utils.ResolveResString(Utils.falhaEnviandoAssinatura));
+            mensagens.Add(QuantidadeUsuariosBio.getInstance().ToString(), Utils.ResolveResString(Utils.erroQuantidadeUsuariosBio));
+            mensagens.Add(ModeloBio.getInstance().ToString(), Utils.ResolveResString(Utils.erroPlacaFIMInvalida));
+            mensagens.Add(RequisicaoGenerica.getInstance().ToString(), Utils.ResolveResString(Utils.falhaRequisitar));
+            mensagens.Add(VerificarFwApagado.getInstance().ToString(), Utils.ResolveResString(Utils.erroapagar));
+            mensagens.Add(ReceberFirmware.getInstance().ToString(), Utils.ResolveResString(Utils.falhaReceber));
             return mensagens[estadoInner];
         }
     }

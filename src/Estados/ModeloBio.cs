@@ -29,7 +29,7 @@ namespace AtualizadorDeFirmware.Estados
             inner.EstadoAtual = Espera.getInstance();
             inner.ProximoEstado = getProximoEstado();
             ValidarRetorno(retorno = inner.Comunicacao.ReceberDados(inner.Numero, cmd,
-                cmd == Utils.INNERCMD_RECEBE_SOLICITACAO_BIO && inner.VersaoAtual.TipoModuloBio == 0 ? 17 : 18), inner);
+                cmd == Utils.INNERCMD_RECEBE_SOLICITACAO_BIO && inner.VersaoAtual.TipoModuloBio == Constantes.TipoModuloBioNitgen ? 17 : 18), inner);
         }
 
         protected virtual int getTentativas()

@@ -21,7 +21,7 @@ namespace AtualizadorDeFirmware.Estados
             {
                 // Product line 0x0e takes the Acesso1 build. Every other line takes the Acesso2
                 // build.
-                if (inner.VersaoArquivo.LinhaProduto == 0x0e)
+                if (inner.VersaoArquivo.LinhaProduto == Constantes.LinhaInnerAcesso1)
                 {
                     ValidarRetorno(retorno = MontarArrayAcesso1(inner), inner);
                 }
@@ -35,7 +35,7 @@ namespace AtualizadorDeFirmware.Estados
             inner.EstadoAnterior = this;
             // EnviarFirmware reads 1000 as the first attempt and always builds a fresh packet
             // then.
-            inner.Tentativas = 1000;
+            inner.Tentativas = Constantes.TentativasEnviar;
             inner.NumPacote = 0;
             // More than one page goes to page-by-page sending. Otherwise the old firmware is
             // erased next.

@@ -35,17 +35,17 @@ namespace AtualizadorDeFirmware.Estados
         {
             // The retry budget is 300 for the model query and 30 for the user count, set only when
             // Tentativas is 0.
-            if (inner.RequisicaoBio == 1)
+            if (inner.RequisicaoBio == Constantes.ModeloBio)
             {
                 if (inner.Tentativas == 0)
-                    inner.Tentativas = 300;
+                    inner.Tentativas = Constantes.TentativasConModelo;
 
                 return ModeloBio.getInstance();
             }
             else
             {
                 if (inner.Tentativas == 0)
-                    inner.Tentativas = 30;
+                    inner.Tentativas = Constantes.TentativasQuantidadeBio;
                 return QuantidadeUsuariosBio.getInstance();
             }
         }
@@ -61,7 +61,7 @@ namespace AtualizadorDeFirmware.Estados
             dicComandos.Add(1, 0x01);
             dicComandos.Add(3, 0x03);
             
-            if (inner.VersaoAtual.TipoModuloBio == 0)
+            if (inner.VersaoAtual.TipoModuloBio == Constantes.TipoModuloBioNitgen)
             {
                 if (cmd == Utils.INNERCMD_ENVIA_SOLICITACAO_BIO)
                     buffer = new byte[17];

@@ -34,13 +34,13 @@ namespace AtualizadorDeFirmware.Estados
             // Progress starts at 5 and later states add to it.
             inner.ler.progresso = 5;
             inner.worker.ReportProgress(inner.ler.progresso);
-            ValidarRetorno(retorno = inner.Comunicacao.ReceberDados(inner.Numero, Utils.INNERCMD_RECEBE_RELOGIO_SEM_SEGUNDO,5), inner);
+            ValidarRetorno(retorno = inner.Comunicacao.ReceberDados(inner.Numero, Utils.INNERCMD_RECEBE_RELOGIO_SEM_SEGUNDO, Utils.SIZE_RECEBE_RELOGIO), inner);
 			
 
 
             if (retorno)
             {
-                inner.FrmProgresso.AtualizarStatus(47);
+                inner.FrmProgresso.AtualizarStatus(Utils.validando);
                 // Short pause so the connected status stays visible.
                 System.Threading.Thread.Sleep(400);
             }

@@ -30,7 +30,7 @@ namespace AtualizadorDeFirmware.Estados
                 inner.EstadoAtual = RequisicaoGenerica.getInstance();
                 // The retry counter is reset to 3 only when it has run out.
                 if (inner.Tentativas == 0)
-                    inner.Tentativas = 3;
+                    inner.Tentativas = Constantes.TentativasReceberFw;
 
                 // Once the last packet index is reached, the signature is sent next instead of
                 // another request.

@@ -36,7 +36,7 @@ namespace AtualizadorDeFirmware.Estados
                 // data preparation.
                 if ((4 == inner.VersaoAtual.VersaoAlta && inner.VersaoArquivo.VersaoAlta > 4) || (4 == inner.VersaoArquivo.VersaoAlta && inner.VersaoAtual.VersaoAlta>4))
                 {
-                    inner.RequisicaoBio = 3;
+                    inner.RequisicaoBio = Constantes.QuantidadeUsuarios;
                     inner.EstadoAtual = RequisicaoBiometrica.getInstance();
                 }
                 else
@@ -78,14 +78,14 @@ namespace AtualizadorDeFirmware.Estados
 
             // Status 1 means a board is fitted and identified; 0 switches to the ModeloBio state
             // and counts as valid; anything else is treated as an unknown board.
-            if (valor == 1)
+            if (valor == Constantes.SucessoComandoBio)
             {
                 // An unmapped code makes the dictionary indexer throw KeyNotFoundException, which
                 // ExceptionInterna handlers will not catch.
                 modeloFim = PlacasFim(inner)[inner.BufferRecebido.Length == 17 ? inner.BufferRecebido.GetValue(1).ToString() : Encoding.ASCII.GetString(inner.BufferRecebido, 2, 4)];
             }
             else
-                if (valor == 0)
+                if (valor == Constantes.BioProcessando)
                 {
                     inner.EstadoAtual = ModeloBio.getInstance();
                     return new Dictionary<string, bool>() { { typeof(ModeloBio).Name, true } };

@@ -27,7 +27,7 @@ namespace AtualizadorDeFirmware.Estados
             if (inner.BufferRecebido != null)
             {
                 // RequisicaoBio 1 makes RequisicaoBiometrica ask for the module model first.
-                inner.RequisicaoBio = 1;
+                inner.RequisicaoBio = Constantes.ModeloBio;
                 inner.EstadoAnterior = this;
                 inner.EstadoAtual = RequisicaoBiometrica.getInstance();
 
@@ -47,7 +47,7 @@ namespace AtualizadorDeFirmware.Estados
                         throw new ExceptionInterna(inner.MensagemErro, false);
                     }
                     else
-                        inner.FrmProgresso.AtualizarStatus(7);
+                        inner.FrmProgresso.AtualizarStatus(Utils.iniciandoEnvio);
                 }
             }
             else
@@ -62,7 +62,7 @@ namespace AtualizadorDeFirmware.Estados
             // gives 5 records.
             int qtdBilhetes = BitConverter.ToInt16(inner.BufferRecebido, 0);
 
-            if (qtdBilhetes <= 0 || inner.VersaoAtual.LinhaProduto == 18)
+            if (qtdBilhetes <= 0 || inner.VersaoAtual.LinhaProduto == Constantes.LinhaInnerAcesso2)
             {
                 Resultado.Add(typeof(VerificarBilhetes).Name, true);
                 retorno = true;
@@ -70,7 +70,7 @@ namespace AtualizadorDeFirmware.Estados
             else
             {
                 // Stored records block the update and also disable the ignore-version option.
-                inner.MensagemErro += Utils.ResolveResString(33) + "\r\n\n";
+                inner.MensagemErro += Utils.ResolveResString(Utils.erroExisteBilhetes) + "\r\n\n";
                 inner.HabilitaIgnorarVersao = false;
                 Resultado.Add(typeof(VersaoFirmware).Name, false);
             }
