@@ -241,11 +241,11 @@ namespace AtualizadorDeFirmware
 			emptyRow = true;
             Count = 0;
 			for (int idx = 0 ; idx < hexArray.Count; idx++) {
-				RowStartAddrHigh = (int)((hexArray[idx].Address & 33488896) / 65536);
+				RowStartAddrHigh = (hexArray[idx].Address & 33488896) / 65536;
 				//Se atender os parametros
 				if (RowStartAddrHigh >= 0 & RowStartAddrHigh <= 0xfd) {
 					if (hexArray[idx].Address - RowStartAddr > 255) {
-						OutAddr = (int)RowStartAddr;
+						OutAddr = RowStartAddr;
 						o = 0;
 						FormatarLinhaHEX(ref progMemAux, ref OutAddr, RowData, ref OutLine, ref o, ref Count);
 
@@ -494,10 +494,7 @@ namespace AtualizadorDeFirmware
 
 		private ushort busca_cri(ushort semente)
 		{
-			ushort busca_cri = 0;
-			busca_cri = Convert.ToUInt16(semente * 29972 % 63703);
-
-			return busca_cri;
+			return Convert.ToUInt16(semente * 29972 % 63703);
 		}
 
 		private byte[] GetSementeCabecalho(string cabecalho, int pos)
@@ -556,9 +553,6 @@ namespace AtualizadorDeFirmware
             i = 0;
             foreach (var c in txt)
             {
-                var p1 = BitConverter.GetBytes(sequenciaCripto)[1];
-                var p2 = BitConverter.GetBytes(sequenciaCripto)[0];
-
                 wod = (byte)(c ^ BitConverter.GetBytes(sequenciaCripto)[1]);
                 wod = (byte)(wod ^ BitConverter.GetBytes(sequenciaCripto)[0]);
                 centext[i] = wod;
@@ -592,7 +586,7 @@ namespace AtualizadorDeFirmware
 				{
 					if (j % 16 == 0)
 					{
-						OutLine = Utils.Rigth("000000" + ((int)OutAddr).ToString("X"), 6);
+						OutLine = Utils.Rigth("000000" + OutAddr.ToString("X"), 6);
 					}
 					OutLine += Utils.Rigth("00" + RowData[j].ToString("X"), 2);
 					OutAddr++;

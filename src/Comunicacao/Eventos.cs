@@ -40,7 +40,7 @@ namespace AtualizadorDeFirmware.Comunicacao
         public void InnerInterface_OnTimeout(object o, Brimeno.Inner.Interface.TimeoutInner t)
         {
             //Verificar se o evento recebido é da inner que é utilizada por essa classe
-            if(EquipamentoInner.Numero == ((Brimeno.Inner.Interface.Evento)t).NumeroInner)
+            if(EquipamentoInner.Numero == t.NumeroInner)
             {
                  // Going back to the previous state makes it resend its command.
                  EquipamentoInner.EstadoAtual = EquipamentoInner.EstadoAnterior; //tentar enviar de novo
@@ -55,7 +55,7 @@ namespace AtualizadorDeFirmware.Comunicacao
         public void InnerInterface_OnNack(object o, Brimeno.Inner.Interface.Nack na)
         {
             //Verificar se o evento recebido é da inner que é utilizada por essa classe
-            if (EquipamentoInner.Numero == ((Brimeno.Inner.Interface.Evento)na).NumeroInner)
+            if (EquipamentoInner.Numero == na.NumeroInner)
             {
                 // A refused command is sent again: back to EstadoAnterior, and while packets or
                 // pages are sent one packet back, since the send already advanced NumPacote.
@@ -67,7 +67,7 @@ namespace AtualizadorDeFirmware.Comunicacao
         public void InnerInterface_OnDisconnected(object o, Brimeno.Inner.Interface.Disconnected d)
         {
             //Verificar se o evento recebido é da inner que é utilizada por essa classe
-            if (EquipamentoInner.Numero == ((Brimeno.Inner.Interface.Evento)d).NumeroInner)
+            if (EquipamentoInner.Numero == d.NumeroInner)
             {
                 // While firmware is being sent, a disconnect only steps NumPacote back by one so
                 // the last packet is sent again; the state is kept. PrepararDados also keeps its
@@ -83,12 +83,12 @@ namespace AtualizadorDeFirmware.Comunicacao
         public void InnerInterface_OnData(object o, Brimeno.Inner.Interface.Data dt)
         {
             //Verificar se o evento recebido é da inner que é utilizada por essa classe
-            if (EquipamentoInner.Numero == ((Brimeno.Inner.Interface.Evento)dt).NumeroInner)
+            if (EquipamentoInner.Numero == dt.NumeroInner)
             {
 
                 // The packet is stored before the state changes so the next state can read it from
                 // BufferRecebido.
-                EquipamentoInner.BufferRecebido = ((Brimeno.Inner.Interface.Data)dt).Pacote;
+                EquipamentoInner.BufferRecebido = dt.Pacote;
                 EquipamentoInner.EstadoAtual = EquipamentoInner.ProximoEstado;
                 EquipamentoInner.CountEventoTimeout = 0;
             }
@@ -97,7 +97,7 @@ namespace AtualizadorDeFirmware.Comunicacao
         public void InnerInterface_OnConnected(object o, Brimeno.Inner.Interface.Connected c)
         {
             //Verificar se o evento recebido é da inner que é utilizada por essa classe
-            if (EquipamentoInner.Numero == ((Brimeno.Inner.Interface.Evento)c).NumeroInner)
+            if (EquipamentoInner.Numero == c.NumeroInner)
             {
                 // Same exclusions as on disconnect: during PrepararDados or firmware sending,
                 // reconnecting must not skip ahead in the packet sequence, so only Tentativas is
@@ -115,7 +115,7 @@ namespace AtualizadorDeFirmware.Comunicacao
         public void InnerInterface_OnAck(object o, Brimeno.Inner.Interface.Ack ac)
         {
             //Verificar se o evento recebido é da inner que é utilizada por essa classe
-            if (EquipamentoInner.Numero == ((Brimeno.Inner.Interface.Evento)ac).NumeroInner)
+            if (EquipamentoInner.Numero == ac.NumeroInner)
             {
                 EquipamentoInner.EstadoAtual = EquipamentoInner.ProximoEstado;
                 EquipamentoInner.Tentativas = 0;

@@ -22,9 +22,7 @@ namespace AtualizadorDeFirmware.Estados
         /// </summary>
         public override void ProcessarComando(Inner inner)
         {
-            System.ComponentModel.BackgroundWorker myctr = inner.worker;
-            TratadorTop myler = inner.ler;
-            myctr.ReportProgress(myler.progresso += 5);
+            inner.worker.ReportProgress(inner.ler.progresso += 5);
 			
             inner.EstadoAnterior = this;
             inner.EstadoAtual = Espera.getInstance();

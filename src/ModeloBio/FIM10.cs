@@ -7,7 +7,7 @@ namespace AtualizadorDeFirmware.ModeloBio
 	{
 		public override string Modelo()
 		{
-			return "incompatível".ToString();
+			return "incompatível";
 		}
 		
 		public override int QuantidadeMaxima()

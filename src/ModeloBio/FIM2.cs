@@ -4,7 +4,7 @@ namespace AtualizadorDeFirmware.ModeloBio
     {
         public override string Modelo()
         {
-            return "incompatível".ToString();
+            return "incompatível";
         }
 
         public override int QuantidadeMaxima()

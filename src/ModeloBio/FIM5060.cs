@@ -4,7 +4,7 @@ namespace AtualizadorDeFirmware.ModeloBio
     {
         public override string Modelo()
         {
-            return "5060".ToString();
+            return "5060";
         }
 
         public override int QuantidadeMaxima()

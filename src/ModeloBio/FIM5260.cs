@@ -4,7 +4,7 @@ namespace AtualizadorDeFirmware.ModeloBio
     {
         public override string Modelo()
         {
-            return "5260".ToString();
+            return "5260";
         }
 
         public override int QuantidadeMaxima()

@@ -7,7 +7,7 @@ namespace AtualizadorDeFirmware.ModeloBio
     {
         public override string Modelo()
         {
-            return "5360 Light".ToString();
+            return "5360 Light";
         }
         public override int QuantidadeMaxima()
         {

@@ -4,7 +4,7 @@ namespace AtualizadorDeFirmware.ModeloBio
     {
         public override string Modelo()
         {
-            return "6060".ToString();
+            return "6060";
         }
 
         public override int QuantidadeMaxima()

@@ -4,7 +4,7 @@ namespace AtualizadorDeFirmware.ModeloBio
     {
         public override string Modelo()
         {
-            return "desconhecida".ToString();
+            return "desconhecida";
         }
 
         public override int QuantidadeMaxima()

@@ -14,7 +14,7 @@ namespace AtualizadorDeFirmware.ModeloBio
 
         public override string Modelo()
         {
-            return "SM25".ToString();
+            return "SM25";
         }
 
         public override int QuantidadeMaxima()
