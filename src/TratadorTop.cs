@@ -96,15 +96,15 @@ namespace AtualizadorDeFirmware
 			ushort sementeAtual;
 			byte[] semCab = new byte[2];
 
-			int ch4;
+			int posicaoSemente;
 
 			strword = "";
 
-			string[] pArrayParams = System.IO.File.ReadAllLines(strPath);
+			string[] linhasArquivo = System.IO.File.ReadAllLines(strPath);
 			//AQUI VERIFICA O CHECKSUM DO ARQUIVO;
 
             
-			checksum = CalculaCheckSum(pArrayParams);
+			checksum = CalculaCheckSum(linhasArquivo);
 
             if (checksum < 0) {
                 throw new ExceptionInterna(Utils.ResolveResString(Utils.arquivoInvalido), true);
@@ -112,14 +112,14 @@ namespace AtualizadorDeFirmware
 
         
 
-			ch4 = (checksum % 128) * 2 * 2;
+			posicaoSemente = (checksum % 128) * 2 * 2;
 
-			semCab = GetSementeCabecalho(pArrayParams[0], ch4);
+			semCab = GetSementeCabecalho(linhasArquivo[0], posicaoSemente);
 			sementeAtual = BitConverter.ToUInt16(semCab, 0);
 			
 			//Pega Cabecalho 
 
-			 strword = DesCriptoTexto(pArrayParams[1], ref sementeAtual);
+			 strword = DesCriptoTexto(linhasArquivo[1], ref sementeAtual);
 
 			string extensao = Path.GetExtension(strPath);
 
@@ -143,9 +143,9 @@ namespace AtualizadorDeFirmware
 			Qtdbytes = 0;
 
 			bool paginas = true;
-			for (int i = 2; i < pArrayParams.Length; i++) {
-				if (paginas && !pArrayParams[i].Contains("****")) {
-					strword = DesCriptoTexto(pArrayParams[i], ref sementeAtual);
+			for (int i = 2; i < linhasArquivo.Length; i++) {
+				if (paginas && !linhasArquivo[i].Contains("****")) {
+					strword = DesCriptoTexto(linhasArquivo[i], ref sementeAtual);
 					//Valida formato linha
 					if (!strword.Substring(0, 1).Equals(":") == true) {
 						return false;
@@ -164,8 +164,8 @@ namespace AtualizadorDeFirmware
 					lstDescripto.Add(strword);
 				} else {
 					paginas = false;
-					if (!pArrayParams[i].Contains("***")) {
-						lstPaginas.Add(pArrayParams[i]);
+					if (!linhasArquivo[i].Contains("***")) {
+						lstPaginas.Add(linhasArquivo[i]);
 					}
 				}
 
@@ -181,7 +181,7 @@ namespace AtualizadorDeFirmware
 			int LineAddrHigh = 0;
 			int LineAddr = 0;
 			int OutAddr = 0;
-			int j = 0;
+			int excedente = 0;
 			int endBloco = 0;
 			int linhasDoBloco = 0;
 			byte LineDataCount = 0;
@@ -259,19 +259,19 @@ namespace AtualizadorDeFirmware
 								RowData[iRow] = 255;
 							}
 						}
-						for (int iRow = 0 ; iRow <= j - 1; iRow++) {
+						for (int iRow = 0 ; iRow <= excedente - 1; iRow++) {
 							RowData[iRow] = RowData2[iRow];
 							if ((iRow + 1) % 4 != 0 && RowData2[iRow] != 255) {
 								emptyRow = false;
 							}
 						}
-						j = 0;
+						excedente = 0;
 
 					}
 					if (hexArray[idx].Address + hexArray[idx].DatLen - RowStartAddr > 255) {
-						j = (255 & hexArray[idx].Address) + hexArray[idx].DatLen - 256;
-						hexArray[idx].DatLen = hexArray[idx].DatLen - j;
-						for (int iRow = 0 ; iRow <= j - 1; iRow++) {
+						excedente = (255 & hexArray[idx].Address) + hexArray[idx].DatLen - 256;
+						hexArray[idx].DatLen = hexArray[idx].DatLen - excedente;
+						for (int iRow = 0 ; iRow <= excedente - 1; iRow++) {
 							RowData2[iRow] = Convert.ToByte(hexArray[idx].Data.Substring(iRow * 2 + (hexArray[idx].DatLen * 2), 2), 16);
 						}
 					}
@@ -326,7 +326,7 @@ namespace AtualizadorDeFirmware
 
             lngSeqCripto = 0;
             lngSeqCripto = Convert.ToUInt16(rnd.Next(1, 65534));
-            semenInicial = Utils.Rigth("0000" + lngSeqCripto.ToString("X"), 4);
+            semenInicial = Utils.Right("0000" + lngSeqCripto.ToString("X"), 4);
             semCab = GetSementeCabecalho(semenInicial, 0);
             Array.Copy(semCab, 0, sementeAtual, 0, 2);
             this.ConverterLinhaToItemListaAcesso2(ref worker, linhasArquivoEntrada, sementeAtual, ref lngSeqCripto, enderecoAtual, enderecoFinalMem, enderecoLinha, strProgMemSemCripto);
@@ -402,10 +402,10 @@ namespace AtualizadorDeFirmware
 			int iGrava = 0;
 			while (iGrava < 256) { 
 				if (iGrava % 16 == 0) {
-					OutLine = Utils.Rigth("000000" + RowStartAddr.ToString("X"), 6);
+					OutLine = Utils.Right("000000" + RowStartAddr.ToString("X"), 6);
 
 				}
-				OutLine = OutLine + Utils.Rigth("00" + RowData[iGrava].ToString("X"), 2);
+				OutLine = OutLine + Utils.Right("00" + RowData[iGrava].ToString("X"), 2);
 				RowStartAddr++;
 				iGrava++;
 				if (iGrava % 16 == 0 & iGrava != 0) {
@@ -492,7 +492,7 @@ namespace AtualizadorDeFirmware
 					}
 		}
 
-		private ushort busca_cri(ushort semente)
+		private ushort BuscaProximaSemente(ushort semente)
 		{
 			return Convert.ToUInt16(semente * 29972 % 63703);
 		}
@@ -542,8 +542,8 @@ namespace AtualizadorDeFirmware
         private string DesCriptoTexto(string texto, ref ushort sequenciaCripto)
         {
             var txt = new byte[texto.Length / 2];
-            var centext = new byte[texto.Length / 2];
-            byte wod;
+            var textoDescripto = new byte[texto.Length / 2];
+            byte caractere;
             short i;
             string retorno = "";
             for (int j = 0; j < texto.Length / 2; j++)
@@ -553,14 +553,14 @@ namespace AtualizadorDeFirmware
             i = 0;
             foreach (var c in txt)
             {
-                wod = (byte)(c ^ BitConverter.GetBytes(sequenciaCripto)[1]);
-                wod = (byte)(wod ^ BitConverter.GetBytes(sequenciaCripto)[0]);
-                centext[i] = wod;
-                sequenciaCripto = busca_cri(sequenciaCripto);
+                caractere = (byte)(c ^ BitConverter.GetBytes(sequenciaCripto)[1]);
+                caractere = (byte)(caractere ^ BitConverter.GetBytes(sequenciaCripto)[0]);
+                textoDescripto[i] = caractere;
+                sequenciaCripto = BuscaProximaSemente(sequenciaCripto);
                 i++;
             }
 
-            foreach (var c in centext)
+            foreach (var c in textoDescripto)
             {
                 retorno += ((char)c).ToString();
             }
@@ -572,7 +572,7 @@ namespace AtualizadorDeFirmware
 
 			lngSementeCripto = (lngSementeCripto * 29972) % 63703;
 
-			strSementeHexa = Utils.Rigth("0000" + lngSementeCripto.ToString("X"), 4);
+			strSementeHexa = Utils.Right("0000" + lngSementeCripto.ToString("X"), 4);
 			SementeCripto[0] = byte.Parse(strSementeHexa.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
             SementeCripto[1] = byte.Parse(strSementeHexa.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
 
@@ -586,9 +586,9 @@ namespace AtualizadorDeFirmware
 				{
 					if (j % 16 == 0)
 					{
-						OutLine = Utils.Rigth("000000" + OutAddr.ToString("X"), 6);
+						OutLine = Utils.Right("000000" + OutAddr.ToString("X"), 6);
 					}
-					OutLine += Utils.Rigth("00" + RowData[j].ToString("X"), 2);
+					OutLine += Utils.Right("00" + RowData[j].ToString("X"), 2);
 					OutAddr++;
 					j++;
 
@@ -652,7 +652,7 @@ namespace AtualizadorDeFirmware
             byte[] RowData2 = new byte[17];
             string OutLine = null;
             int i = 0;
-            int jsou = 0;
+            int excedente = 0;
 
             bool emptyRow = false;
 
@@ -733,7 +733,7 @@ namespace AtualizadorDeFirmware
                                 RowData[jx] = 255;
                             }
                         }
-                        for (int jx = 0; jx <= jsou - 1; jx++)
+                        for (int jx = 0; jx <= excedente - 1; jx++)
                         {
                             RowData[jx] = RowData2[jx];
 
@@ -742,14 +742,14 @@ namespace AtualizadorDeFirmware
                                 emptyRow = false;
                             }
                         }
-                        jsou = 0;
+                        excedente = 0;
 
                     }
                     if (hexArray[idx].Address + hexArray[idx].DatLen - RowStartAddr > 255)
                     {
-                        jsou = (255 & hexArray[idx].Address) + hexArray[idx].DatLen - 256;
-                        hexArray[idx].DatLen = hexArray[idx].DatLen - jsou;
-                        for (int jx = 0; jx <= jsou - 1; jx++)
+                        excedente = (255 & hexArray[idx].Address) + hexArray[idx].DatLen - 256;
+                        hexArray[idx].DatLen = hexArray[idx].DatLen - excedente;
+                        for (int jx = 0; jx <= excedente - 1; jx++)
                         {
                             RowData2[jx] = Convert.ToByte(hexArray[idx].Data.Substring(jx * 2 + (hexArray[idx].DatLen * 2), 2), 16);
                         }
@@ -803,7 +803,7 @@ namespace AtualizadorDeFirmware
 
             lngSeqCripto = 0;
             lngSeqCripto = Convert.ToUInt16(rnd.Next(1, 65534));
-            semenInicial = Utils.Rigth("0000" + lngSeqCripto.ToString("X"), 4);
+            semenInicial = Utils.Right("0000" + lngSeqCripto.ToString("X"), 4);
             semCab = GetSementeCabecalho(semenInicial, 0);
             Array.Copy(semCab, 0, sementeAtual, 0, 2);
             this.ConverterLinhaToItemListaAcesso1(worker, linhasArquivoEntrada, sementeAtual, lngSeqCripto, enderecoAtual, enderecoFinalMem, enderecoLinha, strProgMemSemCripto);

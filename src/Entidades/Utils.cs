@@ -364,7 +364,7 @@ namespace AtualizadorDeFirmware.Entidades
 		/// Keeps the last tamanho characters, for example ("12345", 3) gives "345"; shorter strings
 		/// come back unchanged.
 		/// </summary>
-		public static string Rigth(string valor, int tamanho)
+		public static string Right(string valor, int tamanho)
 		{
 			if (valor.Length > tamanho)
 			{
