@@ -300,10 +300,9 @@ namespace AtualizadorDeFirmware.Entidades
 			int div = start_base;
 			int dig;
 			int result = 0;
-			char[] array = charray;
-			for (int i = 0; i < array.Length; i++)
+			for (int i = 0; i < charray.Length; i++)
 			{
-				char ch = array[i];
+				char ch = charray[i];
 				if (char.IsNumber(ch))
 				{
 					dig = int.Parse(ch.ToString());
